@@ -1,0 +1,66 @@
+using System;
+using UniRx;
+using UniRx.Triggers;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Zenject;
+
+public class GameInitSettingSystem : MonoBehaviour
+{
+  [Inject]
+  private GameSystem gamesystem;
+  public Button submitButton;
+  public Dropdown langToggle;
+  public Dropdown difficultyToggle;
+  public Text enemyInfoText;  
+
+  private void Start()
+  {
+    // The language dropdown is hidden, but its value is still synced from the save.
+    this.langToggle.gameObject.SetActive(false);
+    if (SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID == 10)
+      this.langToggle.value = 0;
+    else if (SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID == 22)
+      this.langToggle.value = 1;
+    else if (SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID == 28)
+      this.langToggle.value = 2;
+    // The dropdown index is used directly as the difficulty, so option order must stay 0, 1, 2.
+    this.difficultyToggle.value = SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.difficulty;
+    this.UpdateInfoText(this.difficultyToggle.value);
+    this.langToggle.OnSelectAsObservable().Subscribe<BaseEventData>((Action<BaseEventData>) (x =>
+    {
+      if (this.langToggle.value == 1)
+        SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID = 10;
+      else if (this.langToggle.value == 1)
+        SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID = 22;
+      else if (this.langToggle.value == 2)
+          SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID = 28;
+    })).AddTo(this.gamesystem);
+    // Changes are written to memory on select and saved to disk only on submit. These
+    // subscriptions live as long as gamesystem.
+    this.difficultyToggle.OnSelectAsObservable().Subscribe<BaseEventData>((Action<BaseEventData>) (x =>
+    {
+      SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.difficulty = this.difficultyToggle.value;
+      this.UpdateInfoText(this.difficultyToggle.value);
+    })).AddTo(this.gamesystem);
+    this.submitButton.OnSelectAsObservable().Subscribe<BaseEventData>((Action<BaseEventData>) (x =>
+    {
+      // Fade goes fully opaque before the state moves to character select.
+      this.gamesystem.fade.alpha = 1f;
+      this.gamesystem.state = GameSystem.GAME_STATE.CHARA_SELECT;
+      SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.Save();
+    })).AddTo(this.gameObject);
+  }
+
+  private void UpdateInfoText(int val)
+  {
+    this.enemyInfoText.text = "难度信息\n";
+    if (val == 0)
+      this.enemyInfoText.text += string.Format("敌人速度: {0}\n敌人力量: {1}\n", (object) "慢", (object) "小");
+    else if (val == 1)
+      this.enemyInfoText.text += string.Format("敌人速度: {0}\n敌人力量: {1}\n", (object) "正常", (object) "正常");
+    else
+      this.enemyInfoText.text += string.Format("敌人速度: {0}\n敌人力量: {1}\n", (object) "快", (object) "大");
+  }
+}

@@ -30,7 +30,7 @@ public class GameInitSettingSystem : MonoBehaviour
     this.UpdateInfoText(this.difficultyToggle.value);
     this.langToggle.OnSelectAsObservable().Subscribe<BaseEventData>((Action<BaseEventData>) (x =>
     {
-      if (this.langToggle.value == 1)
+      if (this.langToggle.value == 0)
         SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID = 10;
       else if (this.langToggle.value == 1)
         SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID = 22;

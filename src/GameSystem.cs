@@ -298,8 +298,7 @@ public class GameSystem : MonoBehaviour
         public string GetSystemText(int id)
         {
             string text = string.Empty;
-            // The found row is discarded, so this always returns an empty string.
-            Google2u.SystemText.Instance.Rows.Find(x => x._SystemID == id);
+            text = TextManager.Instance.GetText(id);
             return text;
         }
 

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
+{
+  private static T instance;
+
+  /// <summary>
+  /// The scene's T, looked up again when none is known yet or the known one was destroyed.
+  /// </summary>
+  public static T Instance
+  {
+    get
+    {
+      if ((Object) SingletonMonoBehaviour<T>.instance == (Object) null)
+        SingletonMonoBehaviour<T>.instance = Object.FindObjectOfType<T>();
+      return SingletonMonoBehaviour<T>.instance;
+    }
+  }
+}

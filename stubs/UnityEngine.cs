@@ -329,7 +329,6 @@ namespace UnityEngine.SceneManagement
 {
   public enum LoadSceneMode
   {
-    Single,
     Additive,
   }
 
@@ -344,12 +343,8 @@ namespace UnityEngine.SceneManagement
       Loaded(sceneName);
     }
 
-    public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => new AsyncOperation(() =>
-    {
-      if (mode == LoadSceneMode.Single)
-        UnloadAll();
-      Loaded(sceneName);
-    });
+    // Only Additive is asked for: the objects stay.
+    public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => new AsyncOperation(() => Loaded(sceneName));
 
     private static void UnloadAll() => GameObject.all.Where(x => x.transform.parent == null).ToList().ForEach(Object.Destroy);
 

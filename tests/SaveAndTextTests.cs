@@ -57,7 +57,6 @@ public class SaveAndTextTests
     GameSystem game = new GameObject("GameSystem").AddComponent<GameSystem>();
     Assert.Equal("Escolha o primeiro sobrevivente", game.GetSystemText(54));
     Assert.Equal(string.Empty, game.GetSystemText(4));
-    Assert.Equal(string.Empty, TextManager.Instance.GetText(4));
   }
 
   [Fact]

@@ -51,7 +51,7 @@ void Run(string[] words)
       settings.difficultyToggle.Select();
       break;
     case "submit":
-      settings.submitButton.Select();
+      settings.submitButton.Click();
       break;
     case "pick":
       game.charaSelect.playerList.FirstOrDefault(x => x.charaID == (int) Number(1))?.selectButton.Click();

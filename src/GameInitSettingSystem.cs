@@ -44,7 +44,7 @@ public class GameInitSettingSystem : MonoBehaviour
       SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.difficulty = this.difficultyToggle.value;
       this.UpdateInfoText(this.difficultyToggle.value);
     })).AddTo(this.gamesystem);
-    this.submitButton.OnSelectAsObservable().Subscribe<BaseEventData>((Action<BaseEventData>) (x =>
+    this.submitButton.OnClickAsObservable().Subscribe<Unit>((Action<Unit>) (x =>
     {
       // Fade goes fully opaque before the state moves to character select.
       this.gamesystem.fade.alpha = 1f;

@@ -180,7 +180,7 @@ public class GameSystem : MonoBehaviour
         public void Ready(int playerID)
         {
 
-            AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.xiaomiad.ADManager");
+            using AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.xiaomiad.ADManager");
             UnityPlayer.CallStatic("ShowBanner");
 
 
@@ -376,7 +376,7 @@ public class GameSystem : MonoBehaviour
         public void ShowAD()
         {
             Debug.Log("***showAD***");
-            AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.xiaomiad.ADManager");
+            using AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.xiaomiad.ADManager");
             UnityPlayer.CallStatic("ShowInsert");
 
            

@@ -8,6 +8,7 @@ using System.Reactive.Disposables;
 using System.Reactive.Subjects;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Rx = System.Reactive.Linq.Observable;
 
 namespace UniRx
@@ -89,6 +90,16 @@ namespace UniRx
       else
         asyncOperation.completed += done;
       return () => asyncOperation.completed -= done;
+    });
+  }
+
+  public static class UnityUIComponentExtensions
+  {
+    public static IObservable<Unit> OnClickAsObservable(this Button button) => Rx.Create<Unit>(observer =>
+    {
+      Action click = () => observer.OnNext(default);
+      button.onClick.AddListener(click);
+      return () => button.onClick.RemoveListener(click);
     });
   }
 

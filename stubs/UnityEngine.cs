@@ -315,13 +315,18 @@ namespace UnityEngine
   }
 
   // The ad SDK is a service that is not rebuilt: the call is printed and nothing is shown.
-  public class AndroidJavaClass
+  public class AndroidJavaClass : IDisposable
   {
     private readonly string className;
 
     public AndroidJavaClass(string className) => this.className = className;
 
     public void CallStatic(string methodName, params object[] args) => Console.WriteLine($"[ad] {this.className}.{methodName}");
+
+    // The stand-in holds no native handle to release.
+    public void Dispose()
+    {
+    }
   }
 }
 
@@ -394,6 +399,8 @@ namespace UnityEngine.Events
     private Action calls;
 
     public void AddListener(Action call) => this.calls += call;
+
+    public void RemoveListener(Action call) => this.calls -= call;
 
     public void Invoke() => this.calls?.Invoke();
   }

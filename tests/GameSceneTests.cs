@@ -37,7 +37,7 @@ public class GameSceneTests
     Assert.Equal(2, DeadBreathSaveCore.Instance.data.difficulty);
     Assert.Contains("快", settings.enemyInfoText.text);
     Assert.False(PlayerPrefs.HasKey(nameof(DeadBreathSaveData)));
-    settings.submitButton.Select();
+    settings.submitButton.Click();
     Assert.Equal(STATE.CHARA_SELECT, game.state);
     Assert.Equal(1, game.fade.alpha);
     Assert.Equal(2, new SaveDataManager().Load<DeadBreathSaveData>(null).difficulty);
@@ -50,7 +50,7 @@ public class GameSceneTests
   public void APickLeadsThroughReadyToPlayAndASecondClickIsIgnored()
   {
     GameSystem game = Scene.Game();
-    UnityEngine.Object.FindObjectOfType<GameInitSettingSystem>().submitButton.Select();
+    UnityEngine.Object.FindObjectOfType<GameInitSettingSystem>().submitButton.Click();
     Engine.Run(1);
     game.charaSelect.playerList[1].selectButton.Click();
     game.charaSelect.playerList[2].selectButton.Click();

@@ -38,7 +38,7 @@ public static class Scene
   {
     if (game.state == GameSystem.GAME_STATE.INIT_SETTING)
     {
-      Object.FindObjectOfType<GameInitSettingSystem>().submitButton.Select();
+      Object.FindObjectOfType<GameInitSettingSystem>().submitButton.Click();
       Engine.Run(1);
     }
     game.charaSelect.playerList[charaID - 1].selectButton.Click();

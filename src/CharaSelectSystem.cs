@@ -76,13 +76,13 @@ public class CharaSelectSystem : MonoBehaviour
   public bool IsAllDead()
   {
     // An empty list counts as all dead.
-    bool check = true;
+    bool allDead = true;
     this.playerList.ForEach((Action<CharaData>) (x =>
     {
       if (x.isDead)
         return;
-      check = false;
+      allDead = false;
     }));
-    return check;
+    return allDead;
   }
 }

@@ -180,8 +180,8 @@ public class GameSystem : MonoBehaviour
         public void Ready(int playerID)
         {
 
-            using AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.xiaomiad.ADManager");
-            UnityPlayer.CallStatic("ShowBanner");
+            using AndroidJavaClass adManager = new AndroidJavaClass("com.xiaomiad.ADManager");
+            adManager.CallStatic("ShowBanner");
 
 
 
@@ -320,13 +320,13 @@ public class GameSystem : MonoBehaviour
             fade.alpha = 1;
             this.titleText.text = string.Empty;
 
-            var seq0 = DOTween.Sequence();
-            seq0.Append(this.gameoverCanvas.DOFade(1, 0.5F));
-            seq0.Append(fade.DOFade(1, 0.1F));
+            var sequence = DOTween.Sequence();
+            sequence.Append(this.gameoverCanvas.DOFade(1, 0.5F));
+            sequence.Append(fade.DOFade(1, 0.1F));
             // The 5 s delay holds the game-over screen before it fades out and the title scene
             // loads.
-            seq0.Append(this.gameoverCanvas.DOFade(0, 0.5F).SetDelay(5.0f));
-            seq0.OnComplete(() =>
+            sequence.Append(this.gameoverCanvas.DOFade(0, 0.5F).SetDelay(5.0f));
+            sequence.OnComplete(() =>
             {
                 ShowAD();
                 SceneManager.LoadScene("TitleScene");
@@ -340,26 +340,26 @@ public class GameSystem : MonoBehaviour
 
 	        // playCount was already incremented in Ready for the current character, so one is
 	        // subtracted; values other than 0 to 2 leave survivedValueText unchanged.
-	        int temp = playCount - 1;
+	        int deathCount = playCount - 1;
 
-	        if (temp == 0)
+	        if (deathCount == 0)
 	        {
 		        survivedValueText.text = TextManager.Instance.GetText(50);
 	        }
-	        else if (temp == 1)
+	        else if (deathCount == 1)
 	        {
 		        survivedValueText.text = TextManager.Instance.GetText(51);
 	        }
-	        else if (temp == 2)
+	        else if (deathCount == 2)
 	        {
 		        survivedValueText.text = TextManager.Instance.GetText(52);
 	        }
 
-			var seq0 = DOTween.Sequence();
-            seq0.Append(this.clearCanvas.DOFade(1, 0.5F));
-            seq0.Append(fade.DOFade(1, 0.1F));
-            seq0.Append(this.clearCanvas.DOFade(0, 0.5F).SetDelay(5.0f));
-            seq0.OnComplete(() =>
+			var sequence = DOTween.Sequence();
+            sequence.Append(this.clearCanvas.DOFade(1, 0.5F));
+            sequence.Append(fade.DOFade(1, 0.1F));
+            sequence.Append(this.clearCanvas.DOFade(0, 0.5F).SetDelay(5.0f));
+            sequence.OnComplete(() =>
             {
 
                 ShowAD();
@@ -376,8 +376,8 @@ public class GameSystem : MonoBehaviour
         public void ShowAD()
         {
             Debug.Log("***showAD***");
-            using AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.xiaomiad.ADManager");
-            UnityPlayer.CallStatic("ShowInsert");
+            using AndroidJavaClass adManager = new AndroidJavaClass("com.xiaomiad.ADManager");
+            adManager.CallStatic("ShowInsert");
 
            
         }
@@ -437,9 +437,9 @@ public class HeartSystem : MonoBehaviour
 
        this.ObserveEveryValueChanged(x => isFear)
             .ThrottleFrame(5)//阈值优化
-            .Subscribe(_ =>
+            .Subscribe(fear =>
            {
-               if (_)
+               if (fear)
                {
                     MasterAudio.PlaySound(heartSoundName);
                }

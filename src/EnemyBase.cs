@@ -52,19 +52,15 @@ public class EnemyBase : MonoBehaviour
 
   private bool HasMoveNoticeState()
   {
-    bool flag;
     switch (this.state)
     {
       case EnemyBase.ENEMY_STATE.IDLE:
       case EnemyBase.ENEMY_STATE.WANDER:
       case EnemyBase.ENEMY_STATE.LOST:
-        flag = true;
-        break;
+        return true;
       default:
-        flag = false;
-        break;
+        return false;
     }
-    return flag;
   }
 
   public GameObject GetLastListenPoint() => this.gamesystem.GetLastListenPoint();

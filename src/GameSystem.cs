@@ -297,9 +297,7 @@ public class GameSystem : MonoBehaviour
 
         public string GetSystemText(int id)
         {
-            string text = string.Empty;
-            text = TextManager.Instance.GetText(id);
-            return text;
+            return TextManager.Instance.GetText(id);
         }
 
         public void CreateDeadBody()

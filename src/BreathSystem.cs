@@ -34,11 +34,11 @@ public class BreathSystem : MonoBehaviour
   private void Start()
   {
     this.lastBreathTime = DateTime.Now;
-    this.UpdateAsObservable().Subscribe((System.Action<Unit>) (x =>
+    this.UpdateAsObservable().Subscribe(x =>
     {
         // Hyperpnea decays by hyperpneaGainValue per second. The check comes before the
         // subtraction, so it can dip slightly below zero.
-        if ((double) nowHyperpnea > 0.0)
+        if (nowHyperpnea > 0.0)
             nowHyperpnea -= hyperpneaGainValue * Time.deltaTime;
         if (isStopBreath)
         {
@@ -54,7 +54,7 @@ public class BreathSystem : MonoBehaviour
         else
         {
             // Recovers 0.1 per second by default, so a refill from 0 to 100 takes about 1000 s.
-            if ((double) nowOxygen < (double) maxOxygen)
+            if (nowOxygen < maxOxygen)
                 nowOxygen += recoverRate * Time.deltaTime;
             else
                 nowOxygen = maxOxygen;
@@ -64,7 +64,7 @@ public class BreathSystem : MonoBehaviour
         }
         // Ratio in 0..1 while oxygen stays within range. It is exposed through amount.
         breathamount = nowOxygen / maxOxygen * 1f;
-    })).AddTo(this.gameObject);
+    }).AddTo(this.gameObject);
   }
 
   public void StopBreath()
@@ -82,10 +82,10 @@ public class BreathSystem : MonoBehaviour
     this.lastBreathTime = DateTime.Now;
     // Resuming within 500 ms adds 10 hyperpnea. Ten rapid resumes reach 100, which empties oxygen
     // and resets hyperpnea.
-    if ( (double)timeSpan.TotalMilliseconds < (double)hyperpneaCheckMilliseconds)
+    if (timeSpan.TotalMilliseconds < hyperpneaCheckMilliseconds)
     {
         nowHyperpnea += hyperpneaAddValue;
-        if ((double)nowHyperpnea >= (double)maxHyperpnea)
+        if (nowHyperpnea >= maxHyperpnea)
         {
             nowHyperpnea = 0.0f;
             nowOxygen = 0.0f;
@@ -103,7 +103,7 @@ public class BreathSystem : MonoBehaviour
   public bool isMove()
   {
     // Any nonzero stick axis counts as moving.
-    return (double) UltimateJoystick.GetHorizontalAxis("MoveStick") != 0 || (double) UltimateJoystick.GetVerticalAxis("MoveStick") != 0;
+    return UltimateJoystick.GetHorizontalAxis("MoveStick") != 0 || UltimateJoystick.GetVerticalAxis("MoveStick") != 0;
   }
 
   public void StartBreathSE(bool high = false)

@@ -20,7 +20,7 @@ public class CharaSelectSystem : MonoBehaviour
     this.buttonEnabled = true;
     this.bottomText.text = SingletonMonoBehaviour<TextManager>.Instance.GetText(54);
     // Also fires once on subscribe. It re-picks the bottom text whenever the language changes.
-    this.ObserveEveryValueChanged<CharaSelectSystem, int>((Func<CharaSelectSystem, int>) (x => SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID)).Subscribe<int>((Action<int>) (x =>
+    this.ObserveEveryValueChanged(x => SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID).Subscribe(x =>
     {
       if (this.gamesystem.AliveCount() == 1)
         this.bottomText.text = SingletonMonoBehaviour<TextManager>.Instance.GetText(55);
@@ -28,12 +28,12 @@ public class CharaSelectSystem : MonoBehaviour
         this.bottomText.text = SingletonMonoBehaviour<TextManager>.Instance.GetText(56);
       else
         this.bottomText.text = SingletonMonoBehaviour<TextManager>.Instance.GetText(54);
-    })).AddTo<IDisposable>(this.gameObject);
+    }).AddTo(this.gameObject);
   }
 
   public void GameStart(int playerID)
   {
-    Debug.Log(string.Concat(this.buttonEnabled, "=", (object) playerID));
+    Debug.Log(string.Concat(this.buttonEnabled, "=", playerID));
     // Blocks repeated starts until UpdateScene re-enables the buttons.
     if (!this.buttonEnabled)
       return;
@@ -44,7 +44,7 @@ public class CharaSelectSystem : MonoBehaviour
   public void SetDeadPlayer(int id)
   {
     // An unknown id is ignored.
-    CharaData charaData = this.playerList.Where<CharaData>((Func<CharaData, bool>) (x => x.charaID == id)).FirstOrDefault<CharaData>();
+    CharaData charaData = this.playerList.Where(x => x.charaID == id).FirstOrDefault();
     if (charaData == null)
       return;
     charaData.isDead = true;
@@ -53,7 +53,7 @@ public class CharaSelectSystem : MonoBehaviour
   public void UpdateScene()
   {
     this.buttonEnabled = true;
-    Debug.Log((object) ("残り人数:" + (object) this.gamesystem.AliveCount()));
+    Debug.Log("残り人数:" + this.gamesystem.AliveCount());
     if (this.gamesystem.AliveCount() == 1)
       this.bottomText.text = SingletonMonoBehaviour<TextManager>.Instance.GetText(55);
     else if (this.gamesystem.AliveCount() == 2)
@@ -62,7 +62,7 @@ public class CharaSelectSystem : MonoBehaviour
       this.bottomText.text = SingletonMonoBehaviour<TextManager>.Instance.GetText(54);
     // Dead survivors play the Dead pose and lose their name and button, so they cannot be picked
     // again.
-    this.playerList.ForEach((Action<CharaData>) (x =>
+    this.playerList.ForEach(x =>
     {
       if (!x.isDead)
         return;
@@ -70,19 +70,19 @@ public class CharaSelectSystem : MonoBehaviour
       x.selectButton.interactable = false;
       x.nameplate.text = string.Empty;
       x.selectButton.gameObject.SetActive(false);
-    }));
+    });
   }
 
   public bool IsAllDead()
   {
     // An empty list counts as all dead.
     bool allDead = true;
-    this.playerList.ForEach((Action<CharaData>) (x =>
+    this.playerList.ForEach(x =>
     {
       if (x.isDead)
         return;
       allDead = false;
-    }));
+    });
     return allDead;
   }
 }

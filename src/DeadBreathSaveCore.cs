@@ -6,12 +6,12 @@ using Sirenix.OdinInspector;
 
 public class DeadBreathSaveCore : SingletonMonoBehaviour<DeadBreathSaveCore>
 {
-  public DeadBreathSaveData data = (DeadBreathSaveData) null;
+  public DeadBreathSaveData data = null;
   public SaveDataManager savemanager;
 
   private void Start()
   {
-    UnityEngine.Debug.Log((object) "セーブデータ読み込み");
+    UnityEngine.Debug.Log("セーブデータ読み込み");
     this.Load();
   }
 

@@ -9,6 +9,6 @@ public class DifficultyEvenDeleteObject : MonoBehaviour
     // Destroys the object only when the saved difficulty equals this one, and keeps it otherwise.
     if (SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.difficulty != (int) this.difficulty)
       return;
-    Destroy((UnityEngine.Object) this.gameObject);
+    Destroy(this.gameObject);
   }
 }

@@ -25,7 +25,7 @@ public class EnemyBase : MonoBehaviour
     this.SetDifficulty();
     // Switches to NOTICE only during PLAY, while the player is breathing, and only from IDLE,
     // WANDER or LOST.
-    this.UpdateAsObservable().Where<Unit>((Func<Unit, bool>) (x => this.gamesystem.state == GameSystem.GAME_STATE.PLAY)).Where<Unit>((Func<Unit, bool>) (x => !this.gamesystem.breathSystem.stopBreath)).Where<Unit>((Func<Unit, bool>) (x => this.HasMoveNoticeState())).Subscribe<Unit>((Action<Unit>) (x => this.state = EnemyBase.ENEMY_STATE.NOTICE)).AddTo<IDisposable>(this.gameObject);
+    this.UpdateAsObservable().Where(x => this.gamesystem.state == GameSystem.GAME_STATE.PLAY).Where(x => !this.gamesystem.breathSystem.stopBreath).Where(x => this.HasMoveNoticeState()).Subscribe(x => this.state = EnemyBase.ENEMY_STATE.NOTICE).AddTo(this.gameObject);
   }
 
   private void SetDifficulty()
@@ -34,17 +34,17 @@ public class EnemyBase : MonoBehaviour
     int difficulty = SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.difficulty;
     if (difficulty == 0)
     {
-      this.bt.SetVariableValue("speedWalk", (object) 1f);
+      this.bt.SetVariableValue("speedWalk", 1f);
       this.attack = 10;
     }
     else if (difficulty == 1)
     {
-      this.bt.SetVariableValue("speedWalk", (object) 1.8f);
+      this.bt.SetVariableValue("speedWalk", 1.8f);
       this.attack = 20;
     }
     else
     {
-      this.bt.SetVariableValue("speedWalk", (object) 3f);
+      this.bt.SetVariableValue("speedWalk", 3f);
       // 999 attack on the hardest setting.
       this.attack = 999;
     }
@@ -65,7 +65,7 @@ public class EnemyBase : MonoBehaviour
 
   public GameObject GetLastListenPoint() => this.gamesystem.GetLastListenPoint();
 
-  public GameObject GetPlayerObject() => ((Component) this.gamesystem.gm.player).gameObject;
+  public GameObject GetPlayerObject() => this.gamesystem.gm.player.gameObject;
 
   public bool HasStopBreath() => this.gamesystem.breathSystem.stopBreath;
 
@@ -74,7 +74,7 @@ public class EnemyBase : MonoBehaviour
   public void DamageObjectSend()
   {
     // Nothing happens when no target is set.
-    if (!((UnityEngine.Object) this.damageObject != (UnityEngine.Object) null))
+    if (this.damageObject == null)
       return;
     this.damageObject.TakeDamage(this.attack);
   }

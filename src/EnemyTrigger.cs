@@ -12,6 +12,6 @@ public class EnemyTrigger : MonoBehaviour
     this.durability -= damage;
     if (this.durability > 0)
       return;
-    Object.Destroy((Object) this.gameObject);
+    Object.Destroy(this.gameObject);
   }
 }

@@ -28,7 +28,7 @@ public class GameInitSettingSystem : MonoBehaviour
     // The dropdown index is used directly as the difficulty, so option order must stay 0, 1, 2.
     this.difficultyToggle.value = SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.difficulty;
     this.UpdateInfoText(this.difficultyToggle.value);
-    this.langToggle.OnSelectAsObservable().Subscribe<BaseEventData>((Action<BaseEventData>) (x =>
+    this.langToggle.OnSelectAsObservable().Subscribe(x =>
     {
       if (this.langToggle.value == 0)
         SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID = 10;
@@ -36,31 +36,31 @@ public class GameInitSettingSystem : MonoBehaviour
         SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID = 22;
       else if (this.langToggle.value == 2)
           SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID = 28;
-    })).AddTo(this.gamesystem);
+    }).AddTo(this.gamesystem);
     // Changes are written to memory on select and saved to disk only on submit. These
     // subscriptions live as long as gamesystem.
-    this.difficultyToggle.OnSelectAsObservable().Subscribe<BaseEventData>((Action<BaseEventData>) (x =>
+    this.difficultyToggle.OnSelectAsObservable().Subscribe(x =>
     {
       SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.difficulty = this.difficultyToggle.value;
       this.UpdateInfoText(this.difficultyToggle.value);
-    })).AddTo(this.gamesystem);
-    this.submitButton.OnClickAsObservable().Subscribe<Unit>((Action<Unit>) (x =>
+    }).AddTo(this.gamesystem);
+    this.submitButton.OnClickAsObservable().Subscribe(x =>
     {
       // Fade goes fully opaque before the state moves to character select.
       this.gamesystem.fade.alpha = 1f;
       this.gamesystem.state = GameSystem.GAME_STATE.CHARA_SELECT;
       SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.Save();
-    })).AddTo(this.gameObject);
+    }).AddTo(this.gameObject);
   }
 
   private void UpdateInfoText(int val)
   {
     this.enemyInfoText.text = "难度信息\n";
     if (val == 0)
-      this.enemyInfoText.text += string.Format("敌人速度: {0}\n敌人力量: {1}\n", (object) "慢", (object) "小");
+      this.enemyInfoText.text += string.Format("敌人速度: {0}\n敌人力量: {1}\n", "慢", "小");
     else if (val == 1)
-      this.enemyInfoText.text += string.Format("敌人速度: {0}\n敌人力量: {1}\n", (object) "正常", (object) "正常");
+      this.enemyInfoText.text += string.Format("敌人速度: {0}\n敌人力量: {1}\n", "正常", "正常");
     else
-      this.enemyInfoText.text += string.Format("敌人速度: {0}\n敌人力量: {1}\n", (object) "快", (object) "大");
+      this.enemyInfoText.text += string.Format("敌人速度: {0}\n敌人力量: {1}\n", "快", "大");
   }
 }

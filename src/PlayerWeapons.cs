@@ -7,7 +7,7 @@ public class PlayerWeapons : MonoBehaviour
 
   public void RemoveWeapons()
   {
-    this.weapons.ForEach((System.Action<GameObject>) (x => Object.Destroy((Object) x)));
+    this.weapons.ForEach(x => Object.Destroy(x));
     this.weapons.Clear();
   }
 }

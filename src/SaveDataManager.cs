@@ -9,7 +9,7 @@ public class SaveDataManager
 {
   public void Save<T>(T data)
   {
-    PlayerPrefs.SetString(typeof (T).Name, JsonUtility.ToJson((object) data));
+    PlayerPrefs.SetString(typeof (T).Name, JsonUtility.ToJson(data));
     PlayerPrefs.Save();
   }
 

@@ -10,7 +10,7 @@ public class SharedEnemyBase : BehaviorDesigner.Runtime.SharedVariable<EnemyBase
   public override string ToString()
   {
     // Unity's null comparison, so a destroyed EnemyBase also prints "null".
-    return !((UnityEngine.Object) this.mValue == (UnityEngine.Object) null) ? ((object) this.mValue).ToString() : "null";
+    return this.mValue != null ? this.mValue.ToString() : "null";
   }
 
   /// <summary>

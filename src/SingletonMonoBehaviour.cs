@@ -11,7 +11,7 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
   {
     get
     {
-      if ((Object) SingletonMonoBehaviour<T>.instance == (Object) null)
+      if (SingletonMonoBehaviour<T>.instance == null)
         SingletonMonoBehaviour<T>.instance = Object.FindObjectOfType<T>();
       return SingletonMonoBehaviour<T>.instance;
     }

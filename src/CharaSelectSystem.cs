@@ -18,16 +18,16 @@ public class CharaSelectSystem : MonoBehaviour
   {
     gamesystem.charaSelect = this;
     this.buttonEnabled = true;
-    this.bottomText.text = SingletonMonoBehaviour<TextManager>.Instance.GetText(54);
+    this.bottomText.text = TextManager.Instance.GetText(54);
     // Also fires once on subscribe. It re-picks the bottom text whenever the language changes.
-    this.ObserveEveryValueChanged(x => SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID).Subscribe(x =>
+    this.ObserveEveryValueChanged(x => DeadBreathSaveCore.Instance.data.langID).Subscribe(x =>
     {
       if (this.gamesystem.AliveCount() == 1)
-        this.bottomText.text = SingletonMonoBehaviour<TextManager>.Instance.GetText(55);
+        this.bottomText.text = TextManager.Instance.GetText(55);
       else if (this.gamesystem.AliveCount() == 2)
-        this.bottomText.text = SingletonMonoBehaviour<TextManager>.Instance.GetText(56);
+        this.bottomText.text = TextManager.Instance.GetText(56);
       else
-        this.bottomText.text = SingletonMonoBehaviour<TextManager>.Instance.GetText(54);
+        this.bottomText.text = TextManager.Instance.GetText(54);
     }).AddTo(this.gameObject);
   }
 
@@ -55,11 +55,11 @@ public class CharaSelectSystem : MonoBehaviour
     this.buttonEnabled = true;
     Debug.Log("残り人数:" + this.gamesystem.AliveCount());
     if (this.gamesystem.AliveCount() == 1)
-      this.bottomText.text = SingletonMonoBehaviour<TextManager>.Instance.GetText(55);
+      this.bottomText.text = TextManager.Instance.GetText(55);
     else if (this.gamesystem.AliveCount() == 2)
-      this.bottomText.text = SingletonMonoBehaviour<TextManager>.Instance.GetText(56);
+      this.bottomText.text = TextManager.Instance.GetText(56);
     else
-      this.bottomText.text = SingletonMonoBehaviour<TextManager>.Instance.GetText(54);
+      this.bottomText.text = TextManager.Instance.GetText(54);
     // Dead survivors play the Dead pose and lose their name and button, so they cannot be picked
     // again.
     this.playerList.ForEach(x =>

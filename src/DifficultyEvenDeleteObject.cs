@@ -7,7 +7,7 @@ public class DifficultyEvenDeleteObject : MonoBehaviour
   private void Start()
   {
     // Destroys the object only when the saved difficulty equals this one, and keeps it otherwise.
-    if (SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.difficulty != (int) this.difficulty)
+    if (DeadBreathSaveCore.Instance.data.difficulty != (int) this.difficulty)
       return;
     Destroy(this.gameObject);
   }

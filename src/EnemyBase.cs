@@ -31,7 +31,7 @@ public class EnemyBase : MonoBehaviour
   private void SetDifficulty()
   {
     // Read once at Start. Changing difficulty later does not affect an existing enemy.
-    int difficulty = SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.difficulty;
+    int difficulty = DeadBreathSaveCore.Instance.data.difficulty;
     if (difficulty == 0)
     {
       this.bt.SetVariableValue("speedWalk", 1f);

@@ -19,29 +19,29 @@ public class GameInitSettingSystem : MonoBehaviour
   {
     // The language dropdown is hidden, but its value is still synced from the save.
     this.langToggle.gameObject.SetActive(false);
-    if (SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID == 10)
+    if (DeadBreathSaveCore.Instance.data.langID == 10)
       this.langToggle.value = 0;
-    else if (SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID == 22)
+    else if (DeadBreathSaveCore.Instance.data.langID == 22)
       this.langToggle.value = 1;
-    else if (SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID == 28)
+    else if (DeadBreathSaveCore.Instance.data.langID == 28)
       this.langToggle.value = 2;
     // The dropdown index is used directly as the difficulty, so option order must stay 0, 1, 2.
-    this.difficultyToggle.value = SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.difficulty;
+    this.difficultyToggle.value = DeadBreathSaveCore.Instance.data.difficulty;
     this.UpdateInfoText(this.difficultyToggle.value);
     this.langToggle.OnSelectAsObservable().Subscribe(x =>
     {
       if (this.langToggle.value == 0)
-        SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID = 10;
+        DeadBreathSaveCore.Instance.data.langID = 10;
       else if (this.langToggle.value == 1)
-        SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID = 22;
+        DeadBreathSaveCore.Instance.data.langID = 22;
       else if (this.langToggle.value == 2)
-          SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID = 28;
+          DeadBreathSaveCore.Instance.data.langID = 28;
     }).AddTo(this.gamesystem);
     // Changes are written to memory on select and saved to disk only on submit. These
     // subscriptions live as long as gamesystem.
     this.difficultyToggle.OnSelectAsObservable().Subscribe(x =>
     {
-      SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.difficulty = this.difficultyToggle.value;
+      DeadBreathSaveCore.Instance.data.difficulty = this.difficultyToggle.value;
       this.UpdateInfoText(this.difficultyToggle.value);
     }).AddTo(this.gamesystem);
     this.submitButton.OnClickAsObservable().Subscribe(x =>
@@ -49,7 +49,7 @@ public class GameInitSettingSystem : MonoBehaviour
       // Fade goes fully opaque before the state moves to character select.
       this.gamesystem.fade.alpha = 1f;
       this.gamesystem.state = GameSystem.GAME_STATE.CHARA_SELECT;
-      SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.Save();
+      DeadBreathSaveCore.Instance.Save();
     }).AddTo(this.gameObject);
   }
 

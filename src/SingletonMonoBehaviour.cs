@@ -11,9 +11,9 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
   {
     get
     {
-      if (SingletonMonoBehaviour<T>.instance == null)
-        SingletonMonoBehaviour<T>.instance = Object.FindObjectOfType<T>();
-      return SingletonMonoBehaviour<T>.instance;
+      if (instance == null)
+        instance = Object.FindObjectOfType<T>();
+      return instance;
     }
   }
 }

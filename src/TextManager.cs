@@ -12,7 +12,7 @@ public class TextManager : SingletonMonoBehaviour<TextManager>
     SystemTextRow row = SystemText.Instance.Rows.Find(x => x._SystemID == id);
     if (row == null)
       return string.Empty;
-    switch (SingletonMonoBehaviour<DeadBreathSaveCore>.Instance.data.langID)
+    switch (DeadBreathSaveCore.Instance.data.langID)
     {
       case 22:
         return row._ja;

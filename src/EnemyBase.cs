@@ -32,12 +32,12 @@ public class EnemyBase : MonoBehaviour
   {
     // Read once at Start. Changing difficulty later does not affect an existing enemy.
     int difficulty = DeadBreathSaveCore.Instance.data.difficulty;
-    if (difficulty == 0)
+    if (difficulty == (int) GameSystem.DIFFICULTY.EASY)
     {
       this.bt.SetVariableValue("speedWalk", 1f);
       this.attack = 10;
     }
-    else if (difficulty == 1)
+    else if (difficulty == (int) GameSystem.DIFFICULTY.NOMAL)
     {
       this.bt.SetVariableValue("speedWalk", 1.8f);
       this.attack = 20;

@@ -56,9 +56,9 @@ public class GameInitSettingSystem : MonoBehaviour
   private void UpdateInfoText(int val)
   {
     this.enemyInfoText.text = "难度信息\n";
-    if (val == 0)
+    if (val == (int) GameSystem.DIFFICULTY.EASY)
       this.enemyInfoText.text += string.Format("敌人速度: {0}\n敌人力量: {1}\n", "慢", "小");
-    else if (val == 1)
+    else if (val == (int) GameSystem.DIFFICULTY.NOMAL)
       this.enemyInfoText.text += string.Format("敌人速度: {0}\n敌人力量: {1}\n", "正常", "正常");
     else
       this.enemyInfoText.text += string.Format("敌人速度: {0}\n敌人力量: {1}\n", "快", "大");
